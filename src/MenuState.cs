@@ -1,0 +1,7 @@
+public enum MenuState {
+	MainMenu,
+	Game,
+	PauseGame,
+	WinMenu,
+	LooseMenu
+}

@@ -1,0 +1,4 @@
+public enum SpriteName {
+	lock_on,
+	lock_off
+}
