@@ -84,10 +84,8 @@ using UnityEngine;
 				tweenScript.to = rightSpawners[spawnerIndex2].transform.localPosition;
 			} else if (orientation == 1) {
 				bird.transform.localScale = new Vector3(-1.0f, 1.0f, 1.0f);
-				// spawnerIndex1 was drawn over leftSpawners.Length, so this indexing assumes both
-				// spawner arrays have the same length.
-				tweenScript.from = rightSpawners[spawnerIndex1].transform.localPosition;
-				tweenScript.to = leftSpawners[spawnerIndex2].transform.localPosition;
+				tweenScript.from = rightSpawners[spawnerIndex2].transform.localPosition;
+				tweenScript.to = leftSpawners[spawnerIndex1].transform.localPosition;
 			}
 			tweenScript.ResetToBeginning();
 			tweenScript.Play();

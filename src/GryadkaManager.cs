@@ -30,6 +30,12 @@ using UnityEngine;
 		}
 
 		public void UnlockNextGryadka() {
+			foreach (Gryadka gr in GryadkaList.Values) {
+				if (!gr.isAvailable) {
+					gr.isAvailable = true;
+					break;
+				}
+			}
 			SaveGryadkaList();
 		}
 

@@ -73,12 +73,11 @@ using UnityEngine;
 		}
 		
 		private void NormalPlay() {
-			// The index advances every frame, so the next track chosen is effectively arbitrary.
-			lastTrackID++;
-			if (lastTrackID == playlist.Length) {
-				lastTrackID = 0;
-			}
 			if (!audioSource.isPlaying) {
+				lastTrackID++;
+				if (lastTrackID == playlist.Length) {
+					lastTrackID = 0;
+				}
 				PlayNewTrack(lastTrackID);
 			}
 		}
