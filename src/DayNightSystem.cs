@@ -55,7 +55,7 @@ using UnityEngine;
 				isDay = true;
 			}
 			// isDay is false from 1.5 to 2.5 cycle lengths and true otherwise.
-			if (currentTimer >= dayTimeSec * 1.5 && isDay) {
+			if (currentTimer >= dayTimeSec * 1.5 && currentTimer < dayTimeSec * 2.5 && isDay) {
 				isDay = false;
 			}
 		}
