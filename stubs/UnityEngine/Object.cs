@@ -18,6 +18,7 @@ namespace UnityEngine {
 			obj.destroyed = true;
 			if (obj is GameObject go) {
 				Engine.objects.Remove(go);
+				go.components.ForEach(c => c.destroyed = true);
 				go.transform.parent = null;
 				foreach (Transform child in go.transform.children.ToArray()) {
 					Destroy(child.gameObject);
