@@ -299,6 +299,7 @@ public class JobTests : GameTest {
 		string second = Start(folder, "play\n");
 		Assert.Contains("PlayButton: btn_play", second);
 		Assert.Contains("CashLabel: 30 ", second);
+		Directory.Delete(folder, true);
 	}
 
 	private static string Start(string folder, string input) {
