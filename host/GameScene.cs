@@ -20,6 +20,12 @@ public static class GameScene {
 		return sprite;
 	}
 
+	private static GameObject Grid(string name, GameObject parent, int width) {
+		UIWidget panel = Make<UIWidget>(name + "Panel", parent);
+		panel.width = width;
+		return Make<UIGrid>(name, panel.gameObject).gameObject;
+	}
+
 	private static AudioClip Clip(string name, float length) {
 		return new AudioClip { name = name, length = length };
 	}
@@ -75,9 +81,7 @@ public static class GameScene {
 		click.pressedSpriteName = "btn_tap_pressed";
 		menu.gameMenuButton = Sprite("PauseButton", ui.gameMenu, "btn_pause").gameObject;
 
-		UIWidget slotsPanel = Make<UIWidget>("SlotsPanel", ui.gameMenu);
-		slotsPanel.width = 1000;
-		ui.farmSlotsContainer = Make<UIGrid>("Slots", slotsPanel.gameObject).gameObject;
+		ui.farmSlotsContainer = Grid("Slots", ui.gameMenu, 1000);
 		ui.FarmSlots = new FarmSlot[10];
 		for (int i = 0; i < 10; i++) {
 			ui.FarmSlots[i] = Make<FarmSlot>("Slot" + i, ui.farmSlotsContainer);
@@ -95,9 +99,7 @@ public static class GameScene {
 		ui.buyPriceLabel = Make<UILabel>("BuyPrice", ui.buyDialogContainer);
 		ui.buyDialogContainer.SetActive(false);
 		ui.buyMenuContainer = Sprite("BuyMenu", ui.gameMenu, "buy_menu").gameObject;
-		UIWidget seedsPanel = Make<UIWidget>("SeedsPanel", ui.buyMenuContainer);
-		seedsPanel.width = 800;
-		ui.seedsContainer = Make<UIGrid>("Seeds", seedsPanel.gameObject).gameObject;
+		ui.seedsContainer = Grid("Seeds", ui.buyMenuContainer, 800);
 		ui.Seeds = new Seed[4];
 		for (int i = 0; i < 4; i++) {
 			ui.Seeds[i] = Sprite("Seed" + i, ui.seedsContainer, "seed" + i).gameObject.AddComponent<Seed>();
