@@ -108,6 +108,7 @@ using UnityEngine;
 		}
 
 		public void CloseGameMenu() {
+			state = MenuState.Game;
 			Time.timeScale = 1.0f;
 			gameMenu.SetActive(false);
 			gameMenuButton.SetActive(true);

@@ -37,12 +37,12 @@ using UnityEngine;
 			audioSource = GetComponent<AudioSource>();
 			// Detaches from the parent so this object is not affected by changes to its parent.
 			transform.parent = null;
+			if (dontDestroy) {
+				DontDestroyOnLoad(gameObject);
+			}
 			if (isEmpty()) {
 				canPlay = false;
-			}
-			// playOnAwake overrides the empty-playlist check, so an empty playlist can still set
-			// canPlay.
-			if (audioSource.playOnAwake) {
+			} else if (audioSource.playOnAwake) {
 				canPlay = true;
 			}
 		}
@@ -65,9 +65,9 @@ using UnityEngine;
 			// Only one re-roll is made, so the same track can still repeat.
 			if (randomTrackID == lastTrackID) {
 				randomTrackID = UnityEngine.Random.Range (0, playlist.Length);
-				lastTrackID = randomTrackID;
 			}
 			if (!audioSource.isPlaying) {
+				lastTrackID = randomTrackID;
 				PlayNewTrack(randomTrackID);
 			}
 		}
@@ -98,7 +98,7 @@ using UnityEngine;
 		}
 
 		public void StartPlay() {
-			canPlay = true;
+			canPlay = !isEmpty();
 			// Plays the current clip without picking a new track.
 			audioSource.Play();
 		}

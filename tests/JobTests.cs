@@ -199,6 +199,20 @@ public class JobTests : GameTest {
 		Assert.False(Music.isPlaying);
 		Do("play");
 		Assert.True(Music.isPlaying);
+
+		Do("menu");
+		MusicPlayer.Instance.playlist = new AudioClip[0];
+		Do("play", "wait 1");
+		MusicPlayer.Instance = null;
+		GameObject kept = new GameObject("KeptMusic");
+		kept.AddComponent<AudioSource>().playOnAwake = true;
+		MusicPlayer player = kept.AddComponent<MusicPlayer>();
+		player.dontDestroy = true;
+		player.playlist = new AudioClip[0];
+		Engine.Run(1f);
+		Engine.Load("sc_menu");
+		Assert.Contains(kept, Engine.objects);
+		Assert.Same(player, MusicPlayer.Instance);
 	}
 
 	private static string[] Tracks(System.Action action) {
@@ -250,6 +264,7 @@ public class JobTests : GameTest {
 		Assert.Equal(0.3f, AudioListener.volume);
 		Do("resume", "wait 1");
 		Assert.True(gc.currentCash > cash);
+		Assert.Equal(1f, AudioListener.volume);
 
 		menu.Win();
 		Engine.Run(0.1f);
