@@ -71,8 +71,8 @@ using UnityEngine;
 		{
 			isBirdFly = true;
 			int orientation = Random.Range(0, 2);
-			int spawnerIndex1 = Random.Range(0, leftSpawners.Length);
-			int spawnerIndex2 = Random.Range(0, rightSpawners.Length);
+			int leftSpawnerIndex = Random.Range(0, leftSpawners.Length);
+			int rightSpawnerIndex = Random.Range(0, rightSpawners.Length);
 
 			// Integer Range excludes the max, so the duration is 2 or 3 seconds and the depth is
 			// 10 or 11.
@@ -80,12 +80,12 @@ using UnityEngine;
 			bird.GetComponent<UIWidget>().depth = Random.Range(10, 12);
 			if (orientation == 0) {
 				bird.transform.localScale = Vector3.one;
-				tweenScript.from = leftSpawners[spawnerIndex1].transform.localPosition;
-				tweenScript.to = rightSpawners[spawnerIndex2].transform.localPosition;
+				tweenScript.from = leftSpawners[leftSpawnerIndex].transform.localPosition;
+				tweenScript.to = rightSpawners[rightSpawnerIndex].transform.localPosition;
 			} else if (orientation == 1) {
 				bird.transform.localScale = new Vector3(-1.0f, 1.0f, 1.0f);
-				tweenScript.from = rightSpawners[spawnerIndex2].transform.localPosition;
-				tweenScript.to = leftSpawners[spawnerIndex1].transform.localPosition;
+				tweenScript.from = rightSpawners[rightSpawnerIndex].transform.localPosition;
+				tweenScript.to = leftSpawners[leftSpawnerIndex].transform.localPosition;
 			}
 			tweenScript.ResetToBeginning();
 			tweenScript.Play();

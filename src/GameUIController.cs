@@ -55,7 +55,7 @@ using UnityEngine;
 			// resized, and does it only once.
 			if (!isRedrawn && Time.timeSinceLevelLoad >  0.05f) {
 				isRedrawn = true;
-				RedrawFarmSlots2();
+				RedrawFarmSlotsNow();
 				CalculateWidth();
 			}
 		}
@@ -175,7 +175,7 @@ using UnityEngine;
 			farmSlotsContainer.SetActive(true);
 		}
 
-		public void RedrawFarmSlots2() {
+		public void RedrawFarmSlotsNow() {
 			farmSlotsContainer.SetActive(false);
 			farmSlotsContainer.SetActive(true);
 		}
