@@ -15,7 +15,7 @@ using UnityEngine;
 			icon = GetComponentInChildren<UISprite>();
 			// Runs in Awake, so index must be set before then; with 300 and index 2 the price is
 			// 300 * 25 = 7500. High indexes overflow int.
-			buyPrice *= (int)Mathf.Pow(5f, (float)index);
+			buyPrice *= (int)Mathf.Pow(5f, index);
 		}
 
 		void Start ()

@@ -32,8 +32,7 @@ using UnityEngine;
 				// Throws if the stored string is not valid Base64 or not a serialized SortedList.
 				return (SortedList)(bf.Deserialize (ms));
 			}
-			var newList = GenNewList();
-			return newList;
+			return GenNewList();
 		}
 
 		static private SortedList GenNewList() {

@@ -66,8 +66,7 @@ using UnityEngine;
 			// Saves on backgrounding only during play; on resume, Play Games is signed in again if
 			// needed.
 			if (pauseStatus) {
-				MenuType state = GameUIController.Instance.menuType;
-				if (saveGame && state == MenuType.GameMenu) {
+				if (saveGame && GameUIController.Instance.menuType == MenuType.GameMenu) {
 					SaveGame();
 					GameController.Instance.SaveToLeaderBoard();
 				}
@@ -79,8 +78,7 @@ using UnityEngine;
 		}
 
 		private void OnApplicationQuit() {
-			MenuType state = GameUIController.Instance.menuType;
-			if (saveGame && state == MenuType.GameMenu) {
+			if (saveGame && GameUIController.Instance.menuType == MenuType.GameMenu) {
 				SaveGame();
 			}
 			// Posts the score even from the main menu, unlike the pause handler.
